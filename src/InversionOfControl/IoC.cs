@@ -6,7 +6,6 @@ namespace NExtensions.InversionOfControl
     using System.Reflection;
     using GalaSoft.MvvmLight.Ioc;
     using NExtensions;
-    using NExtensions.Collections;
     
     /// <summary>
     /// A static front for SimpleIoc.Default. It also keeps its own list of type names for
@@ -79,7 +78,7 @@ namespace NExtensions.InversionOfControl
             return registeredTypes.Any(a=>a.Name == typeName);
         }
 
-        public static void Register<TFrom,TTo>() where TFrom : class where TTo : class
+        public static void Register<TFrom,TTo>() where TFrom : class where TTo : class, TFrom
         {
             registeredTypes.Add(typeof(TFrom));
             SimpleIoc.Default.Register<TFrom,TTo>();

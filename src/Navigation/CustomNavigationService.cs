@@ -7,7 +7,6 @@ namespace NExtensions.Navigation
     using System.Windows.Navigation;
 
     using Input;
-    using NExtensions.Collections;
     using ViewModel;
 
     /// <summary>
