@@ -92,4 +92,29 @@ namespace NExtensions
                                   select valueAttribute).FirstOrDefault();
         }
     }
+
+    /// <summary>
+    /// Gets the named value of the specified application from the query string of the page address.
+    /// <para>This method uses <see cref="HtmlDocument.QueryString" /> of <see cref="HtmlPage.Document" />.</para>
+    /// </summary>
+    public class QueryStringApplicationParametersGetter : IApplicationParametersGetter
+    {
+        /// <summary>
+        /// Gets the named value of the specified <paramref name="application" />.
+        /// </summary>
+        /// <param name="application">The application.</param>
+        /// <param name="key">The name.</param>
+        /// <param name="stringComparer">The string comparison rule used to compare <see cref="T:System.String" /> values.</param>
+        /// <returns>
+        /// The value.
+        /// </returns>
+        public string GetParam(System.Windows.Application application, string key, StringComparer stringComparer)
+        {
+            // Same rule as HtmlApplicationParametersGetter: culture-sensitive unless a comparer is given.
+            stringComparer = stringComparer ?? StringComparer.CurrentCulture;
+            return (from entry in HtmlPage.Document.QueryString
+                    where stringComparer.Compare(key, entry.Key) == 0
+                    select entry.Value).FirstOrDefault();
+        }
+    }
 }

@@ -86,10 +86,14 @@ namespace NExtensions.InversionOfControl
 
         public static void Unregister(Type interfaceType)
         {
-            // The registered instance is resolved first and then unregistered. The local type list
+            // The registered instance is resolved first and then unregistered under interfaceType
+            // (Unregister<interfaceType>), so the next Get makes a new one. The local type list
             // is not updated here.
             var instance = SimpleIoc.Default.GetInstance(interfaceType);
-            SimpleIoc.Default.Unregister(instance);
+            typeof(SimpleIoc).GetMethods()
+                .Single(m => m.Name == "Unregister" && m.GetParameters().Length == 1 && m.GetParameters()[0].ParameterType.IsGenericParameter)
+                .MakeGenericMethod(interfaceType)
+                .Invoke(SimpleIoc.Default, new[] { instance });
         }
     }
 }
