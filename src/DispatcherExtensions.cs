@@ -36,7 +36,7 @@ namespace NExtensions
         {
             // Signalled in a finally block so the awaiting caller resumes even when the action
             // throws; the exception itself is raised on the dispatcher, not in the returned task.
-            var resetEvent = new ManualResetEvent(false);
+            using var resetEvent = new ManualResetEvent(false);
             dispatcher.BeginInvoke(() =>
             {
                 try
@@ -62,7 +62,7 @@ namespace NExtensions
         /// <returns></returns>
         public async static Task Invoke(this Dispatcher dispatcher, Func<Task> a)
         {
-            var resetEvent = new ManualResetEvent(false);
+            using var resetEvent = new ManualResetEvent(false);
             // The async lambda is an async void delegate, and the finally block runs only after
             // the awaited task completes, so the event marks the end of all of that work, not just
             // its first step.

@@ -87,13 +87,17 @@ namespace NExtensions.InversionOfControl
         public static void Unregister(Type interfaceType)
         {
             // The registered instance is resolved first and then unregistered under interfaceType
-            // (Unregister<interfaceType>), so the next Get makes a new one. The local type list
-            // is not updated here.
+            // (Unregister<interfaceType>), and then the type itself (Unregister<interfaceType>()),
+            // so both IsRegistered overloads turn false.
             var instance = SimpleIoc.Default.GetInstance(interfaceType);
             typeof(SimpleIoc).GetMethods()
                 .Single(m => m.Name == "Unregister" && m.GetParameters().Length == 1 && m.GetParameters()[0].ParameterType.IsGenericParameter)
                 .MakeGenericMethod(interfaceType)
                 .Invoke(SimpleIoc.Default, new[] { instance });
+            typeof(SimpleIoc).GetMethod("Unregister", Type.EmptyTypes)
+                .MakeGenericMethod(interfaceType)
+                .Invoke(SimpleIoc.Default, null);
+            registeredTypes.RemoveAll(t => t == interfaceType);
         }
     }
 }

@@ -273,21 +273,36 @@ namespace NExtensions.Navigation
 
         /// <summary>
         /// Attaches a handler that runs once, on the next Navigated event, and hands the action the
-        /// new content.
+        /// new content. A navigation that is stopped or throws detaches it unrun.
         /// </summary>
         private void NavigateAndExecute(Uri uri, Action<object> a)
         {
             NavigatedEventHandler h = null;
+            NavigationStoppedEventHandler detach = null;
+            detach = (o, e) =>
+            {
+                this.BaseNavigationService.Navigated -= h;
+                this.BaseNavigationService.NavigationStopped -= detach;
+            };
             h = (o, e) =>
             {
                 // The handler detaches before running the action, so it stays detached even if the
                 // action throws.
-                this.BaseNavigationService.Navigated -= h;
+                detach(o, e);
                 a(e.Content);
             };
             this.BaseNavigationService.Navigated += h;
+            this.BaseNavigationService.NavigationStopped += detach;
 
-            this.BaseNavigationService.Navigate(uri);
+            try
+            {
+                this.BaseNavigationService.Navigate(uri);
+            }
+            catch
+            {
+                detach(this, null);
+                throw;
+            }
         }
 
 

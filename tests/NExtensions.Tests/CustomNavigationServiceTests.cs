@@ -18,6 +18,11 @@ namespace NExtensions.Tests
         {
             this.frame = new NavigationService(uri =>
             {
+                if (uri.ToString() == "/Broken.xaml")
+                {
+                    throw new InvalidOperationException();
+                }
+
                 var page = new Page();
                 this.pages.Add(page);
                 return page;
@@ -62,15 +67,21 @@ namespace NExtensions.Tests
         }
 
         [Fact]
-        public void AStoppedNavigationUndoesItsHistoryChange()
+        public void AStoppedNavigationUndoesItsHistoryChangeAndLoadsNothingLater()
         {
             this.service.Navigate("/A.xaml");
             this.service.Navigate("/B.xaml");
-            this.frame.Navigating += (s, e) => e.Cancel = true;
-            this.service.Navigate("/C.xaml");
+            var stop = true;
+            this.frame.Navigating += (s, e) => e.Cancel = stop;
+            this.service.Navigate("/C.xaml", 5);
             this.service.GoBack();
             Assert.Equal(new[] { "/A.xaml", "/B.xaml" }, this.History);
             Assert.Equal("/B.xaml", this.service.CurrentUri.ToString());
+
+            stop = false;
+            Assert.Throws<InvalidOperationException>(() => this.service.Navigate("/Broken.xaml", 6));
+            this.service.Navigate("/D.xaml");
+            Assert.Equal("plain", this.pages.Last().Received);
         }
 
         [Fact]
@@ -99,12 +110,12 @@ namespace NExtensions.Tests
 
             public void Load()
             {
-                this.Received = "plain";
+                this.Received += "plain";
             }
 
             public void Load(int parameters)
             {
-                this.Received = parameters.ToString();
+                this.Received += parameters.ToString();
             }
         }
     }

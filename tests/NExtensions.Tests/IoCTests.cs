@@ -50,12 +50,13 @@ namespace NExtensions.Tests
         }
 
         [Fact]
-        public void UnregisterDropsTheResolvedInstance()
+        public void UnregisterRemovesTheTypeRegistration()
         {
             IoC.Register<IFoo, Foo>();
-            var first = IoC.Get<IFoo>();
+            IoC.Get<IFoo>();
             IoC.Unregister(typeof(IFoo));
-            Assert.NotSame(first, IoC.Get<IFoo>());
+            Assert.False(IoC.IsRegistered<IFoo>());
+            Assert.False(IoC.IsRegistered("IFoo"));
         }
     }
 }
