@@ -73,7 +73,7 @@ namespace NExtensions
                 // a TimeSpan of 0.25 s.
                 var timer = new DispatcherTimer { Interval = ts };
                 timers.Add(timer);
-                timer.Tick += (a, c) =>
+                timer.Tick += (sender, e) =>
                 {
                     // Stopped before the action runs so it fires exactly once; if the action
                     // throws, the timer is never removed from the list.
@@ -102,7 +102,7 @@ namespace NExtensions
                 System.Windows.RoutedEventHandler rh = null;
                 // Declared as null first so the lambda can refer to itself and unhook after one
                 // call.
-                rh = (a, c) =>
+                rh = (sender, e) =>
                 {
                     // remove as LostFocus is handled once.
                     fe.LostFocus -= rh;

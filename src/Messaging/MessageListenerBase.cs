@@ -57,17 +57,17 @@ namespace NExtensions.Messaging
         /// <param name="onMessage"></param>
         protected void HandleMessage(Action<T> onMessage)
         {
-            var r = wr.Target as T;
+            var target = wr.Target as T;
 
             // Once the target has been collected, the listener unregisters itself and the callback
             // is skipped.
-            if (r == null)
+            if (target == null)
             {
                 Dispose();
                 return;
             }
 
-            onMessage(r);
+            onMessage(target);
         }
 
         public void Register<TMessage>(Action<TMessage> callback)

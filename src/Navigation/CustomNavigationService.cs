@@ -275,23 +275,23 @@ namespace NExtensions.Navigation
         /// Attaches a handler that runs once, on the next Navigated event, and hands the action the
         /// new content. A navigation that is stopped or throws detaches it unrun.
         /// </summary>
-        private void NavigateAndExecute(Uri uri, Action<object> a)
+        private void NavigateAndExecute(Uri uri, Action<object> action)
         {
-            NavigatedEventHandler h = null;
+            NavigatedEventHandler handler = null;
             NavigationStoppedEventHandler detach = null;
             detach = (o, e) =>
             {
-                this.BaseNavigationService.Navigated -= h;
+                this.BaseNavigationService.Navigated -= handler;
                 this.BaseNavigationService.NavigationStopped -= detach;
             };
-            h = (o, e) =>
+            handler = (o, e) =>
             {
                 // The handler detaches before running the action, so it stays detached even if the
                 // action throws.
                 detach(o, e);
-                a(e.Content);
+                action(e.Content);
             };
-            this.BaseNavigationService.Navigated += h;
+            this.BaseNavigationService.Navigated += handler;
             this.BaseNavigationService.NavigationStopped += detach;
 
             try
