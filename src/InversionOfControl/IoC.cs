@@ -30,7 +30,7 @@ namespace NExtensions.InversionOfControl
         }
         /// <summary>
         /// Resets only the local type list. Registrations in SimpleIoc.Default remain, so
-        /// IsRegistered&amp;lt;T&amp;gt; can still return true afterwards.
+        /// IsRegistered&lt;T&gt; can still return true afterwards.
         /// </summary>
         public static void Clear()
         {
